@@ -28,7 +28,7 @@ public class AssetBundleManager : MonoBehaviour
 
     public string manifestName = "AssetBundles";  
    
-    private string pathURL = string.Empty;
+    public string pathURL = "https://assets.example/2018/09/07/";
 
     private string path = string.Empty;
 
@@ -112,8 +112,6 @@ public class AssetBundleManager : MonoBehaviour
         DontDestroyOnLoad(gameObject);
 
         //初始化路径设置
-        pathURL = "https://assets.example/2018/09/07/";
-
         path = Application.persistentDataPath;
 
         pathURL1 = "file://" + Application.persistentDataPath;
