@@ -504,7 +504,7 @@ public class ModelManager : MonoBehaviour
         {
             touch = Input.touches[0];
 
-            if (touch.phase == TouchPhase.Began)
+            if (touch.phase == TouchPhase.Moved)
             {
                 touchState = 1;
             }
