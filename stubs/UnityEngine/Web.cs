@@ -1,6 +1,6 @@
 // Engine stand-in: downloads (http, https and file:// GET) and asset bundles in the stand-in's own
-// plain-text format: a first line "AssetBundle", then a line per GameObject, its path from the
-// prefab's root and, after tabs, the names of its components.
+// plain-text format: a first line that starts with "AssetBundle", then a line per GameObject, its
+// path from the prefab's root and, after tabs, the names of its components.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -75,7 +75,7 @@ namespace UnityEngine
         internal static AssetBundle Read(string text)
         {
             string[] lines = text.Replace("\r", string.Empty).Split('\n');
-            if (lines[0] != "AssetBundle")
+            if (!lines[0].StartsWith("AssetBundle"))
             {
                 return null;
             }
