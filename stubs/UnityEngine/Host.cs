@@ -189,14 +189,7 @@ namespace UnityEngine
             {
                 return ((Coroutine)wait).done;
             }
-            if (wait is WWW)
-            {
-                return ((WWW)wait).isDone;
-            }
-            if (wait is AsyncOperation)
-            {
-                return ((AsyncOperation)wait).isDone;
-            }
+            // A WWW or an AsyncOperation is done when made: the next frame goes on.
             return !(wait is WaitForEndOfFrame);
         }
 
