@@ -482,13 +482,13 @@ public class AssetBundleManager : MonoBehaviour
                 if(mr!=null)
             {
                re.Add(go.transform.GetChild(i));
+            }
                List<Transform> tmp = new List<Transform>();
                tmp = FindAllChild(go.transform.GetChild(i).gameObject);
                for(int j=0;j<tmp.Count;j++)
                 {
                   re.Add(tmp[j]);
                 }
-            }                
             }
         }
         return re;

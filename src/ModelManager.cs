@@ -344,6 +344,7 @@ public class ModelManager : MonoBehaviour
         {
             acupoint2[i].SetActive(false);
         }
+        System.Array.Clear(isCanTouchPart, 0, isCanTouchPart.Length);
     }
     //显示部位对应穴位
     public void ShowPart(string strs)

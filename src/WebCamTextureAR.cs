@@ -38,7 +38,10 @@ public class WebCamTextureAR : MonoBehaviour
     }
     public void StopCamera()
     {
-        webCamTexture.Stop();
+        if (webCamTexture != null)
+        {
+            webCamTexture.Stop();
+        }
         StopAllCoroutines();
     }
     void Start()

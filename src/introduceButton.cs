@@ -1,8 +1,8 @@
 /*
  * Shows or hides an introduction text when the user clicks or taps a collider named buttonBG, and
  * keeps this object's children unrotated. Children are cached once in Start. Every frame their
- * world rotation is zeroed, then a mouse press or the end of a single-finger touch is raycast from
- * the main camera.
+ * world rotation is zeroed, then a mouse press with no finger down (a phone also reports a touch as
+ * a mouse press) or the end of a single-finger touch is raycast from the main camera.
  */
 using UnityEngine;
 
@@ -39,7 +39,7 @@ public class introduceButton : MonoBehaviour
         }
 
 
-        if (Input.GetMouseButtonDown(0))
+        if (Input.GetMouseButtonDown(0) && Input.touchCount == 0)
         {
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 

@@ -70,6 +70,9 @@ public class BodyModelTests : SceneTest
         Assert.DoesNotContain(Host.Lines, line => line.Contains("GetTouchPart"));
         Run("tap 540 461");
         Assert.True(Sent("GetTouchPart(6)"));
+        Host.Lines.Clear();
+        Run("send ModelManager HidePart", "tap 540 461");
+        Assert.False(Sent("GetTouchPart(6)"));
     }
 
     [Fact]

@@ -41,6 +41,7 @@ public class PlantViewerTests : SceneTest
         Material leaf = plant.transform.Find("stem/leaf").GetComponent<MeshRenderer>().material;
         Assert.Equal("Mobile/VertexLit", leaf.shader.name);
         Assert.Equal("leaf", leaf.GetTexture("_MainTex").name);
+        Assert.Equal("Mobile/VertexLit", plant.transform.Find("flower/petal").GetComponent<MeshRenderer>().material.shader.name);
     }
 
     [Fact]
@@ -198,6 +199,10 @@ public class PlantViewerTests : SceneTest
         Run("deny", "send WebCamTextureAR OpenCamera");
         Assert.Same(feed, image.texture);
         Assert.False(feed.isPlaying);
+        Application.nextAuthorization = false;
+        new GameObject("deniedCamera").AddComponent<WebCamTextureAR>();
+        Run("frames 1", "send deniedCamera StopCamera");
+        Assert.DoesNotContain(Host.Lines, line => line.Contains("Exception"));
     }
 
     [Fact]

@@ -102,6 +102,10 @@ namespace UnityEngine
         {
             Time.frameCount++;
             Time.time += Time.deltaTime;
+            if (Input.simulateMouseWithTouches && Input.touches.Length > 0)
+            {
+                Input.mousePosition = Input.touches[0].position;
+            }
             List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
             foreach (GameObject go in objects.ToArray())
             {
@@ -344,10 +348,15 @@ namespace UnityEngine
         public static Vector3 mousePosition;
         public static Touch[] touches = new Touch[0];
         public static Gyroscope gyro = new Gyroscope();
+        // As on a phone: the first finger also counts as mouse button 0.
+        public static bool simulateMouseWithTouches = true;
 
         public static int touchCount { get { return touches.Length; } }
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
-        public static bool GetMouseButtonDown(int button) { return button == mouseButtonDown; }
+        public static bool GetMouseButtonDown(int button)
+        {
+            return button == mouseButtonDown || (button == 0 && simulateMouseWithTouches && touches.Length > 0 && touches[0].phase == TouchPhase.Began);
+        }
 
         internal static void Clear()
         {
