@@ -211,7 +211,7 @@ public class AssetBundleManager : MonoBehaviour
         {
             WWW tmpwww = new WWW(pathURL + str);
             yield return tmpwww;
-            if (tmpwww.progress >= 1)
+            if (tmpwww.progress >= 1 && tmpwww.error == null)
             {
                 byte[] results = tmpwww.bytes;
                 CreateAssetbundleFile(results, str);
@@ -222,7 +222,7 @@ public class AssetBundleManager : MonoBehaviour
             File.Delete(path + "/" + str + ".assetbundle");
             WWW tmpwww = new WWW(pathURL + str);
             yield return tmpwww;
-            if (tmpwww.progress >= 1)
+            if (tmpwww.progress >= 1 && tmpwww.error == null)
             {
                 byte[] results = tmpwww.bytes;
                 CreateAssetbundleFile(results, str);
@@ -243,7 +243,9 @@ public class AssetBundleManager : MonoBehaviour
             {
                StartCamera=Instantiate(go) as GameObject;
             }
+            ab.Unload(false);
         }
+        www.Dispose();
     }
 
     IEnumerator LoadSceneAllObj(string abName)
@@ -259,7 +261,9 @@ public class AssetBundleManager : MonoBehaviour
                 scene1AllObjs = Instantiate(go) as GameObject;
                 scene1AllObjs.transform.SetParent(scene2Obj.transform);
             }
+            ab.Unload(false);
         }
+        www.Dispose();
     }
 
     void Update()
@@ -461,7 +465,7 @@ public class AssetBundleManager : MonoBehaviour
             MeshRenderer mr = new MeshRenderer();
             mr = trans[i].GetComponent<MeshRenderer>();
             Material material = new Material(Shader.Find(("Mobile/VertexLit")));
-            Texture texture = mr.material.GetTexture("_MainTex");
+            Texture texture = mr.sharedMaterial.GetTexture("_MainTex");
             material.SetTexture("_MainTex", texture);
             mr.material = material;
             Debug.Log("给物体"+go.name+"所有有材质的子物体替换了材质");
@@ -513,6 +517,7 @@ public class AssetBundleManager : MonoBehaviour
         texture.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);  
         texture.Apply();  
         byte[] bytes = texture.EncodeToJPG(60);
+        Destroy(texture);
         string pathSave=string.Empty;
         if (!Directory.Exists(path))
         {
@@ -618,15 +623,16 @@ public class AssetBundleManager : MonoBehaviour
                 zPrefab = ab.LoadAsset<GameObject>(str);
                 if (zPrefab != null)
                 {
+                    Destroy(zGo);
                     zGo = Instantiate(zPrefab) as GameObject;
                     zGo.transform.position = new Vector3(100, 0, 0);
                     zGo.AddComponent<scaleAndRotate>();              
                     isAddZhongyaoFinished = true;
 
                     isCreated = true;
-                    ab.Unload(false);
                     ChangeMaterial(zGo);
                 }
+                ab.Unload(false);
             }
             else
             {
@@ -668,8 +674,11 @@ public class AssetBundleManager : MonoBehaviour
 
     public void RestoreZhongyao()
     {
-        zGo.transform.rotation = oldRotation;
-        zGo.transform.localScale = oldScale;
+        if (zGo != null)
+        {
+            zGo.transform.rotation = oldRotation;
+            zGo.transform.localScale = oldScale;
+        }
     }
 
 
@@ -769,6 +778,7 @@ public class AssetBundleManager : MonoBehaviour
         {
 
             Debug.Log(GetType()+ "/DownLoadFileByWWW()/"+" www下载失败，请检查！" + www.error);
+            yield break;
         }
         File.WriteAllBytes(localFilePath, www.bytes);   //写入磁盘.
     }

@@ -308,6 +308,8 @@ public class ModelManager : MonoBehaviour
         AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject jo = up.GetStatic<AndroidJavaObject>("currentActivity");
         jo.Call("GetTouchPart", index);
+        jo.Dispose();
+        up.Dispose();
     }
 
     void TellIosChoosPart(int index)
@@ -326,7 +328,7 @@ public class ModelManager : MonoBehaviour
     public void SetTestFunctionEnable(string value)
     {
         int index = System.Int32.Parse(value);
-        isCanTestFunc = true;
+        isCanTestFunc = index == 1;
     }
 
     //隐藏所有穴位
@@ -455,6 +457,10 @@ public class ModelManager : MonoBehaviour
         int index = int.Parse(str);
         HideAcupoint();
         modelPoseIndex = Random.Range(1, 5);
+        StopCoroutine("WaitToChangeCamera");
+        StopCoroutine("ChangeCameraView");
+        moveTimer = 0;
+        rotateTimer = 0;
         StartCoroutine("WaitToChangeCamera");
         if (modelIndex == 0)
         {

@@ -63,6 +63,8 @@ public class UIManager : MonoBehaviour
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
           AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
            jo.Call("GetClickButtonState", index);
+           jo.Dispose();
+           jc.Dispose();
     }
    public void ShowIntroduceText(string str)
     {

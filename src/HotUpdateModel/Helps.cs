@@ -20,6 +20,7 @@ namespace HotUpdateModel
             {
                 MD5 md5 = new MD5CryptoServiceProvider();
                 byte[] bytes = md5.ComputeHash(fs);
+                md5.Dispose();
                 for (int i = 0; i < bytes.Length; i++)
                 {
                     // "x2" gives two lowercase hex digits per byte, so the 16-byte hash yields 32

@@ -1,10 +1,11 @@
 // Engine stand-in: the Android side of AndroidJavaClass/AndroidJavaObject. Each call made on
 // currentActivity, or on an object it returns, is recorded, e.g. "Android: currentActivity.EnterScene2(102)".
+using System;
 using System.Linq;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         readonly string path;
 
@@ -18,6 +19,8 @@ namespace UnityEngine
         }
 
         public T GetStatic<T>(string fieldName) { return (T)(object)new AndroidJavaObject(fieldName); }
+
+        public void Dispose() { }
 
         string Record(string methodName, object[] args)
         {

@@ -155,6 +155,8 @@ namespace UnityEngine
             set { mat = value; }
         }
 
+        public Material sharedMaterial { get { return material; } }
+
         internal override string Describe()
         {
             Texture t = material.GetTexture("_MainTex");
