@@ -199,7 +199,7 @@ public class PlantViewerTests : SceneTest
         Run("deny", "send WebCamTextureAR OpenCamera");
         Assert.Same(feed, image.texture);
         Assert.False(feed.isPlaying);
-        Application.nextAuthorization = false;
+        Run("deny");
         new GameObject("deniedCamera").AddComponent<WebCamTextureAR>();
         Run("frames 1", "send deniedCamera StopCamera");
         Assert.DoesNotContain(Host.Lines, line => line.Contains("Exception"));

@@ -102,7 +102,7 @@ namespace UnityEngine
         {
             Time.frameCount++;
             Time.time += Time.deltaTime;
-            if (Input.simulateMouseWithTouches && Input.touches.Length > 0)
+            if (Input.touches.Length > 0)
             {
                 Input.mousePosition = Input.touches[0].position;
             }
@@ -291,10 +291,7 @@ namespace UnityEngine
 
     public class WaitForEndOfFrame : YieldInstruction { }
 
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone = true;
-    }
+    public class AsyncOperation : YieldInstruction { }
 
     public static class Time
     {
@@ -348,14 +345,14 @@ namespace UnityEngine
         public static Vector3 mousePosition;
         public static Touch[] touches = new Touch[0];
         public static Gyroscope gyro = new Gyroscope();
-        // As on a phone: the first finger also counts as mouse button 0.
-        public static bool simulateMouseWithTouches = true;
 
         public static int touchCount { get { return touches.Length; } }
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
+
+        // As on a phone: the first finger's touch-down is also mouse button 0's.
         public static bool GetMouseButtonDown(int button)
         {
-            return button == mouseButtonDown || (button == 0 && simulateMouseWithTouches && touches.Length > 0 && touches[0].phase == TouchPhase.Began);
+            return button == mouseButtonDown || (button == 0 && touches.Length > 0 && touches[0].phase == TouchPhase.Began);
         }
 
         internal static void Clear()
