@@ -241,7 +241,7 @@ public class AssetBundleManager : MonoBehaviour
             GameObject go = ab.LoadAsset<GameObject>("startCamera.prefab");
             if (go != null)
             {
-               StartCamera=Instantiate(go) as GameObject;
+               StartCamera=Instantiate(go);
             }
             ab.Unload(false);
         }
@@ -258,7 +258,7 @@ public class AssetBundleManager : MonoBehaviour
             GameObject go = ab.LoadAsset<GameObject>("scene1AllObj.prefab");
             if (go != null)
             {
-                scene1AllObjs = Instantiate(go) as GameObject;
+                scene1AllObjs = Instantiate(go);
                 scene1AllObjs.transform.SetParent(scene2Obj.transform);
             }
             ab.Unload(false);
@@ -458,12 +458,10 @@ public class AssetBundleManager : MonoBehaviour
 
     private void ChangeMaterial(GameObject go)
     {
-        List<Transform> trans = new List<Transform>();
-        trans=FindAllChild(go);
+        List<Transform> trans=FindAllChild(go);
         for(int i=0;i<trans.Count;i++)
         {
-            MeshRenderer mr = new MeshRenderer();
-            mr = trans[i].GetComponent<MeshRenderer>();
+            MeshRenderer mr = trans[i].GetComponent<MeshRenderer>();
             Material material = new Material(Shader.Find(("Mobile/VertexLit")));
             Texture texture = mr.sharedMaterial.GetTexture("_MainTex");
             material.SetTexture("_MainTex", texture);
@@ -480,15 +478,13 @@ public class AssetBundleManager : MonoBehaviour
         {
             for(int i=0;i<go.transform.childCount;i++)
             {
-                MeshRenderer mr = new MeshRenderer();
-                mr = go.transform.GetChild(i).GetComponent<MeshRenderer>();
+                MeshRenderer mr = go.transform.GetChild(i).GetComponent<MeshRenderer>();
           
                 if(mr!=null)
             {
                re.Add(go.transform.GetChild(i));
             }
-               List<Transform> tmp = new List<Transform>();
-               tmp = FindAllChild(go.transform.GetChild(i).gameObject);
+               List<Transform> tmp = FindAllChild(go.transform.GetChild(i).gameObject);
                for(int j=0;j<tmp.Count;j++)
                 {
                   re.Add(tmp[j]);
@@ -518,7 +514,6 @@ public class AssetBundleManager : MonoBehaviour
         texture.Apply();  
         byte[] bytes = texture.EncodeToJPG(60);
         Destroy(texture);
-        string pathSave=string.Empty;
         if (!Directory.Exists(path))
         {
             Directory.CreateDirectory(path);
@@ -528,7 +523,7 @@ public class AssetBundleManager : MonoBehaviour
             isFindPath = true;
         }
 
-        pathSave= path +"/"+fileName;
+        string pathSave= path +"/"+fileName;
         CreatePictureFile(bytes, pathSave);
         UIManager._instance.TellAndroidEnterScene2(103);
     }
@@ -624,7 +619,7 @@ public class AssetBundleManager : MonoBehaviour
                 if (zPrefab != null)
                 {
                     Destroy(zGo);
-                    zGo = Instantiate(zPrefab) as GameObject;
+                    zGo = Instantiate(zPrefab);
                     zGo.transform.position = new Vector3(100, 0, 0);
                     zGo.AddComponent<scaleAndRotate>();              
                     isAddZhongyaoFinished = true;

@@ -264,12 +264,9 @@ public class ModelManager : MonoBehaviour
                         int index1 = mesh.triangles[(indexTri * 3) + 0];
                         int index2 = mesh.triangles[(indexTri * 3) + 1];
                         int index3 = mesh.triangles[(indexTri * 3) + 2];
-                        string hexColor1 = string.Empty;
-                        string hexColor2 = string.Empty;
-                        string hexColor3 = string.Empty;
-                        hexColor1 = ColorUtility.ToHtmlStringRGB(mesh.colors[index1]);
-                        hexColor2 = ColorUtility.ToHtmlStringRGB(mesh.colors[index2]);
-                        hexColor3 = ColorUtility.ToHtmlStringRGB(mesh.colors[index3]);
+                        string hexColor1 = ColorUtility.ToHtmlStringRGB(mesh.colors[index1]);
+                        string hexColor2 = ColorUtility.ToHtmlStringRGB(mesh.colors[index2]);
+                        string hexColor3 = ColorUtility.ToHtmlStringRGB(mesh.colors[index3]);
                         for (int i = 0; i < 17; i++)
                         {
                             if (hexColor1 == partColor[i] && isCanTouchPart[i])
