@@ -656,7 +656,7 @@ public class AssetBundleManager : MonoBehaviour
         {
             zGo.transform.parent = zy.transform;
             zGo.transform.localPosition = Vector3.zero;
-            zGo.transform.localEulerAngles = new Vector3(0, 0, 0);
+            zGo.transform.localEulerAngles = Vector3.zero;
             zGo.transform.localScale = new Vector3(2.5f, 2.5f, 2.5f);
             oldRotation = zGo.transform.rotation;
             oldScale = zGo.transform.localScale;

@@ -267,7 +267,7 @@ public class ModelManager : MonoBehaviour
                         string hexColor1 = ColorUtility.ToHtmlStringRGB(mesh.colors[index1]);
                         string hexColor2 = ColorUtility.ToHtmlStringRGB(mesh.colors[index2]);
                         string hexColor3 = ColorUtility.ToHtmlStringRGB(mesh.colors[index3]);
-                        for (int i = 0; i < 17; i++)
+                        for (int i = 0; i < partColor.Length; i++)
                         {
                             if (hexColor1 == partColor[i] && isCanTouchPart[i])
                             {
@@ -592,7 +592,7 @@ public class ModelManager : MonoBehaviour
             transitionTimer = 0;
             anim = nowModel.GetComponent<Animator>();
             AnimatorStateInfo info = anim.GetCurrentAnimatorStateInfo(0);
-            while (true && transitionTimer < 2)
+            while (transitionTimer < 2)
             {
                 transitionTimer += Time.deltaTime;
                 if (animState == 0 && animIndex == 0)

@@ -86,7 +86,7 @@ public class myGyro : MonoBehaviour
 
                 }
             }
-            else { useEuler = transform.eulerAngles; };
+            else { useEuler = transform.eulerAngles; }
         }
     }
     /// <summary>

@@ -45,7 +45,7 @@ public class scaleAndRotate : MonoBehaviour
                 else if (touch.phase == TouchPhase.Ended)
                 {
                     touchState = 0;
-                };
+                }
 
                 Vector2 deltaPos = touch.deltaPosition;
                 // A 10-pixel drag up turns the object 5 degrees about world x. A 10-pixel drag
