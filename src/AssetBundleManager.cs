@@ -32,7 +32,7 @@ public class AssetBundleManager : MonoBehaviour
 
     private string path = string.Empty;
 
-    private string pathURL1 = string.Empty;
+    private string localPathURL = string.Empty;
     #endregion
 
     #region 界面1脚本引用
@@ -114,7 +114,7 @@ public class AssetBundleManager : MonoBehaviour
         //初始化路径设置
         path = Application.persistentDataPath;
 
-        pathURL1 = "file://" + Application.persistentDataPath;
+        localPathURL = "file://" + Application.persistentDataPath;
 
         style = new GUIStyle();
         style.fontSize = 40;
@@ -233,7 +233,7 @@ public class AssetBundleManager : MonoBehaviour
 
     IEnumerator LoadStartGameObj(string abName)
     {
-        WWW www = new WWW(pathURL1 + "/" + abName + ".assetbundle");
+        WWW www = new WWW(localPathURL + "/" + abName + ".assetbundle");
         yield return www;
         if (www.error == null && www.assetBundle != null)
         {
@@ -250,7 +250,7 @@ public class AssetBundleManager : MonoBehaviour
 
     IEnumerator LoadSceneAllObj(string abName)
     {
-        WWW www = new WWW(pathURL1 + "/" + abName + ".assetbundle");
+        WWW www = new WWW(localPathURL + "/" + abName + ".assetbundle");
         yield return www;
         if (www.error == null && www.assetBundle != null)
         {

@@ -42,7 +42,7 @@ public class ModelManager : MonoBehaviour
     float changeAnimTimer;
     float transitionTimer;
     public float value;
-    bool isCanStopCoroutine1;
+    bool isCanStopChangeAnim;
     bool isCanTestFunc;
     float testFuncTimer;
     float t1;
@@ -116,10 +116,10 @@ public class ModelManager : MonoBehaviour
             StopCoroutine("WaitToChangeCamera");
             isCanEndCoroutine = false;
         }
-        if (isCanStopCoroutine1)
+        if (isCanStopChangeAnim)
         {
             StopCoroutine("ChangeAnim");
-            isCanStopCoroutine1 = false;
+            isCanStopChangeAnim = false;
         }
 
         if (isFinished)
@@ -629,7 +629,7 @@ public class ModelManager : MonoBehaviour
                 if (transitionTimer >= 2)
                 {
                     transitionTimer = 0;
-                    isCanStopCoroutine1 = true;
+                    isCanStopChangeAnim = true;
                     break;
                 }
             }

@@ -15,7 +15,7 @@ public class myGyro : MonoBehaviour
 {
     private GameObject zy;
     private const float slerpFactor = 0.5f;
-    Vector3 v3 = Vector3.zero;
+    Vector3 yawEuler = Vector3.zero;
     private Touch m_touch;
     int frame = 0;
 
@@ -71,11 +71,11 @@ public class myGyro : MonoBehaviour
 
                     if (detalEuler != Vector3.zero)
                     {
-                        v3 = new Vector3(0, detalEuler.y, 0);
+                        yawEuler = new Vector3(0, detalEuler.y, 0);
 
 
                         //绕自身y轴转动指定角度
-                        transform.Rotate(v3, Space.Self);
+                        transform.Rotate(yawEuler, Space.Self);
                         // The baseline only advances when a rotation was applied, so an unchanged
                         // reading leaves it in place.
                         lastEuler = nowEuler;

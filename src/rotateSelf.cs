@@ -8,23 +8,23 @@ public class rotateSelf : MonoBehaviour {
     
     public bool isShunshizhen = false;
     public float speed = 5f;
-    private Vector3 v1 = Vector3.zero;
+    private Vector3 axis = Vector3.zero;
 
     // Use this for initialization
     void Start () {
         // Captured once, so the axis stays fixed in world space.
-        v1 = transform.forward;
+        axis = transform.forward;
 	}
 	
 	// Update is called once per frame
 	void Update () {
         if(isShunshizhen)
         {
-            transform.Rotate(v1*Time.deltaTime*-speed, Space.World);
+            transform.Rotate(axis*Time.deltaTime*-speed, Space.World);
         }
         else
         {
-            transform.Rotate(v1 * Time.deltaTime * speed, Space.World);
+            transform.Rotate(axis * Time.deltaTime * speed, Space.World);
         }
 	}
 }
