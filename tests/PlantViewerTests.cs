@@ -242,7 +242,6 @@ public class PlantViewerTests : SceneTest
         Application.platform = RuntimePlatform.WindowsEditor;
         Host.Lines.Clear();
         AppStatusBar._instance.ChangeBarStatus(AndroidStatusBar.States.scene2);
-        Application.platform = RuntimePlatform.Android;
         Assert.Equal(AndroidStatusBar.States.Visible, AndroidStatusBar.statusBarState);
         Assert.Empty(Host.Lines);
     }

@@ -29,6 +29,7 @@ namespace UnityEngine
             Time.frameCount = 0;
             Input.Clear();
             Input.gyro = new Gyroscope();
+            Application.platform = RuntimePlatform.Android;
             Application.quit = false;
             Application.nextAuthorization = true;
         }
@@ -102,9 +103,14 @@ namespace UnityEngine
         {
             Time.frameCount++;
             Time.time += Time.deltaTime;
+            // As on a phone: the first finger is also the mouse, and its touch-down is button 0's.
             if (Input.touches.Length > 0)
             {
                 Input.mousePosition = Input.touches[0].position;
+                if (Input.touches[0].phase == TouchPhase.Began)
+                {
+                    Input.mouseButtonDown = 0;
+                }
             }
             List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
             foreach (GameObject go in objects.ToArray())
@@ -349,11 +355,7 @@ namespace UnityEngine
         public static int touchCount { get { return touches.Length; } }
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 
-        // As on a phone: the first finger's touch-down is also mouse button 0's.
-        public static bool GetMouseButtonDown(int button)
-        {
-            return button == mouseButtonDown || (button == 0 && touches.Length > 0 && touches[0].phase == TouchPhase.Began);
-        }
+        public static bool GetMouseButtonDown(int button) { return button == mouseButtonDown; }
 
         internal static void Clear()
         {
